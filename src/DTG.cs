@@ -59,8 +59,9 @@ namespace DTG_LIB
 
             int[] daysInMonth = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
             // The array is rebuilt on every call, so setting February here never carries over
-            // between calls. The leap check uses the year as passed, before any substitution
-            // below.
+            // between calls. A year of 0 or below stands for the current UTC year, so the leap
+            // check uses that year.
+            if (theJulianYear <= 0) theJulianYear = System.DateTime.UtcNow.Year;
             if (IsLeapYear(theJulianYear)) daysInMonth[1] = 29;
             else daysInMonth[1] = 28;
 
@@ -83,11 +84,9 @@ namespace DTG_LIB
                     break;
                 }
             }
-            if (theJulianYear <= 0) theJulianYear = System.DateTime.UtcNow.Year;
             // Any day-of-year past the year's end leaves gregMonth at 0, and a day of 0 or below
             // leaves gregDay at 0 or below, so either way this constructor throws
-            // ArgumentOutOfRangeException rather than rolling over. A year of 0 or below has
-            // already been swapped for the current UTC year on the line above.
+            // ArgumentOutOfRangeException rather than rolling over.
             DateTime dateResult = new DateTime(theJulianYear, gregMonth, gregDay);
 
             return dateResult;
