@@ -178,9 +178,9 @@ namespace DTG_LIB
             else {
                 basename = basename + "_" +  Create_Filename_HHMMSS_Suffix() + extension;
             }
-            // The backslash separator is hard-coded. A bare file name has an empty directory and
-            // is returned without a prefix.
-            string outString = cwork.Length > 0 ? cwork + "\\" + basename : basename;
+            // The directory is joined with the platform's separator. A bare file name has an
+            // empty directory and is returned without a prefix.
+            string outString = cwork.Length > 0 ? cwork + System.IO.Path.DirectorySeparatorChar + basename : basename;
             return outString;
         }
         public static DateTime Create_DateTime(string theDTG_Marker)

@@ -91,6 +91,8 @@ namespace DTG_LIB.Tests
         {
             Assert_Clock(d => @"C:\abc\def\file_" + d.ToString("HHmmss") + ".log", () => DTG.Fullpath_Add_HHMMSS(@"C:\abc\def\file.log"));
             Assert_Clock(d => "thunderbird_" + d.ToString("HHmmss") + ".log", () => DTG.Fullpath_Add_HHMMSS("thunderbird_20171116_112201.log"));
+            string theFolder = System.IO.Path.Combine("logs", "app");
+            Assert_Clock(d => System.IO.Path.Combine(theFolder, "file_" + d.ToString("HHmmss") + ".log"), () => DTG.Fullpath_Add_HHMMSS(System.IO.Path.Combine(theFolder, "file.log")));
         }
 
         [Fact]
