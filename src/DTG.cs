@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -61,7 +60,7 @@ namespace DTG_LIB
             // The array is rebuilt on every call, so setting February here never carries over
             // between calls. A year of 0 or below stands for the current UTC year, so the leap
             // check uses that year.
-            if (theJulianYear <= 0) theJulianYear = System.DateTime.UtcNow.Year;
+            if (theJulianYear <= 0) theJulianYear = DateTime.UtcNow.Year;
             if (IsLeapYear(theJulianYear)) daysInMonth[1] = 29;
             else daysInMonth[1] = 28;
 
@@ -161,7 +160,7 @@ namespace DTG_LIB
 
             string cwork = System.IO.Path.GetDirectoryName(theFilename);
             string extension = System.IO.Path.GetExtension(theFilename);
-            string basename = System.IO.Path.GetFileNameWithoutExtension(theFilename); ;
+            string basename = System.IO.Path.GetFileNameWithoutExtension(theFilename);
             string pattern = "_\\d{6}";
 
             // The pattern is not anchored, so the first underscore followed by six digits anywhere
@@ -220,7 +219,7 @@ namespace DTG_LIB
         }
         public static string Create_Filename_DTG_Suffix(string theSeparator="T",string theTimeZone="")
         { 
-            // Generate a suffix string based on the current Data Time Group YYYYMMDD[sep]HHMMSS for use in file naming
+            // Generate a suffix string based on the current Date Time Group YYYYMMDD[sep]HHMMSS for use in file naming
             DateTime dateToUse;
             // Only the exact string "Z" selects UTC, and any value is appended verbatim at the
             // end.
