@@ -65,7 +65,6 @@ namespace DTG_LIB
             else daysInMonth[1] = 28;
 
             int tmp_doy = theJulianDay;
-            int moy = 0;
             for (int index = 0; index <= daysInMonth.GetUpperBound(0); index++)
             {
                 // Whole months are subtracted until the remainder fits in the current month. For
@@ -74,7 +73,6 @@ namespace DTG_LIB
                 if (tmp_doy > daysInMonth[index])
                 {
                     tmp_doy -= daysInMonth[index];
-                    moy += 1;
                 }
                 else
                 {
