@@ -15,22 +15,22 @@ namespace DTG_LIB
             * 	4.	The year is a leap year (it has 366 days).
             * 	5.	The year is not a leap year (it has 365 days).
             */
-            bool tmp = false;
+            bool isLeap = false;
 
             int result;
             // The order of these three checks matters, because each later test overrides the
             // earlier one. For example, 1900 passes 4 but fails at 100 and stays false at 400, so
             // it is not a leap year. 2000 is reset to true by the 400 test.
             Math.DivRem(theYear, 4, out result);
-            if (result == 0) tmp = true;
+            if (result == 0) isLeap = true;
 
             Math.DivRem(theYear, 100, out result);
-            if (result == 0) tmp = false;
+            if (result == 0) isLeap = false;
 
             Math.DivRem(theYear, 400, out result);
-            if (result == 0) tmp = true;
+            if (result == 0) isLeap = true;
 
-            return tmp;
+            return isLeap;
         }
         public static int GregorianToJulian(DateTime theGregorianDate)
         {
@@ -64,20 +64,20 @@ namespace DTG_LIB
             if (IsLeapYear(theJulianYear)) daysInMonth[1] = 29;
             else daysInMonth[1] = 28;
 
-            int tmp_doy = theJulianDay;
+            int remainingDays = theJulianDay;
             for (int index = 0; index <= daysInMonth.GetUpperBound(0); index++)
             {
                 // Whole months are subtracted until the remainder fits in the current month. For
                 // example, 2024 day 60 gives 60 - 31 = 29, which fits February's 29, so the result
                 // is 29 Feb 2024.
-                if (tmp_doy > daysInMonth[index])
+                if (remainingDays > daysInMonth[index])
                 {
-                    tmp_doy -= daysInMonth[index];
+                    remainingDays -= daysInMonth[index];
                 }
                 else
                 {
                     gregMonth = index + 1;
-                    gregDay = tmp_doy;
+                    gregDay = remainingDays;
                     break;
                 }
             }
@@ -90,14 +90,14 @@ namespace DTG_LIB
         }
         public static string[] Get_Day_Hour_Minute_From_DDHHMM(string theDDHHMM)
         {
-            string[] tmp = new string[3];
+            string[] parts = new string[3];
             // The input needs at least six characters, or Substring throws. The parts are returned
             // as strings, so leading zeros are kept.
-            tmp[0] = theDDHHMM.Substring(0, 2);
-            tmp[1] = theDDHHMM.Substring(2, 2);
-            tmp[2] = theDDHHMM.Substring(4, 2);
+            parts[0] = theDDHHMM.Substring(0, 2);
+            parts[1] = theDDHHMM.Substring(2, 2);
+            parts[2] = theDDHHMM.Substring(4, 2);
 
-            return tmp;
+            return parts;
         }
         public static string Get_Current_DTG_Marker()
         {
@@ -107,8 +107,7 @@ namespace DTG_LIB
         }
         public static string Log_DTG_Marker()
         {
-            string tmp = string.Format("----- {0} --------------------\r\n",Get_Current_DTG_Marker());
-            return tmp;
+            return string.Format("----- {0} --------------------\r\n",Get_Current_DTG_Marker());
 
         }
         public static string Log_Divider(string theMarkerString = "-",int theLength = 40)
@@ -156,7 +155,7 @@ namespace DTG_LIB
             // e.g. C:\abc\def\file.log => C:\abc\def\file_145710.log
             //  or thunderbird_20171116_112201.log => thunderbird_145710.log
 
-            string cwork = System.IO.Path.GetDirectoryName(theFilename);
+            string directory = System.IO.Path.GetDirectoryName(theFilename);
             string extension = System.IO.Path.GetExtension(theFilename);
             string basename = System.IO.Path.GetFileNameWithoutExtension(theFilename);
             string pattern = "_\\d{6}";
@@ -177,7 +176,7 @@ namespace DTG_LIB
             }
             // The directory is joined with the platform's separator. A bare file name has an
             // empty directory and is returned without a prefix.
-            string outString = cwork.Length > 0 ? cwork + System.IO.Path.DirectorySeparatorChar + basename : basename;
+            string outString = directory.Length > 0 ? directory + System.IO.Path.DirectorySeparatorChar + basename : basename;
             return outString;
         }
         public static DateTime Create_DateTime(string theDTG_Marker)
